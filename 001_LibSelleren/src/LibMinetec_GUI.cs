@@ -1,0 +1,270 @@
+#region Using Directives
+
+using System;
+using System.Collections.Generic;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using System.Drawing;
+using System.ComponentModel;
+using System.Data.OleDb;
+
+#endregion
+
+namespace LibSelleren
+{
+    public class DebugFormDialog
+    {
+        static public void Show(string str)
+        {
+            DebugForm dF = new DebugForm(str);
+            dF.ShowDialog();
+        }
+    }
+
+    public class GetDialogTextBox
+    {
+        /// <summary>
+        /// Blocks until the dialog closes, then returns whatever the form left in output.
+        /// </summary>
+        static public string Show(string text, string caption, bool hideChar, string defaultValue)
+        {
+            GetDialogTextBoxForm dF = new GetDialogTextBoxForm(text, caption, hideChar, defaultValue);
+            dF.ShowDialog();
+            return dF.output;
+        }
+        /// <summary>
+        /// If the text cannot be parsed as an int, including values outside its range, a warning is
+        /// shown and a fresh dialog opens with the original default. This repeats until parsing
+        /// succeeds.
+        /// </summary>
+        static public int ShowInt(string text, string caption, int defaultValue)
+        {
+            GetDialogTextBoxForm dF = new GetDialogTextBoxForm(text, caption, false, defaultValue.ToString());
+            try
+            {
+                dF.ShowDialog();
+                return int.Parse(dF.output);
+            }
+            catch
+            {
+                BasicFunctions.show_warning("Value entered is not a valid integer.");
+                return ShowInt(text, caption, defaultValue);
+            }
+        }
+        /// <summary>
+        /// Retries in the same way as ShowInt. Parsing follows the current culture, so the decimal
+        /// separator depends on it.
+        /// </summary>
+        static public decimal ShowDecimal(string text, string caption, decimal defaultValue)
+        {
+            GetDialogTextBoxForm dF = new GetDialogTextBoxForm(text, caption, false, defaultValue.ToString());
+            try
+            {
+                dF.ShowDialog();
+                return decimal.Parse(dF.output);
+            }
+            catch
+            {
+                BasicFunctions.show_warning("Value entered is not a valid decimal.");
+                return ShowDecimal(text, caption, defaultValue);
+            }
+        }
+    }
+
+    /// <summary>
+    /// output stays "" and outputIndex stays -1 if the form closes without Open being used.
+    /// </summary>
+    class GetDialogListBoxForm : Form
+    {
+        private Button button1;
+        private string[] list;
+        public string output = "";
+        public int outputIndex = -1;
+        private ListBox listBox1;
+        private Button buttonOpen;
+        private Label label1;
+        private TextBox textBoxFilter;
+        private System.ComponentModel.IContainer components = null;
+
+        public GetDialogListBoxForm(string[] ListItems, string caption, bool ShowFilter)
+        {
+            this.InitializeComponent();
+            this.Text = caption;
+            if (ShowFilter == true)
+            {
+                this.textBoxFilter.Visible = true;
+                this.label1.Visible = true;
+            }
+            else
+            {
+                this.textBoxFilter.Visible = false;
+                this.label1.Visible = false;
+            }
+            
+            this.list = ListItems;
+
+            // An empty list leaves nothing selected.
+            if (this.list.Length > 0)
+            {
+                this.listBox1.Items.AddRange(list);
+                this.listBox1.SelectedIndex = 0;
+            }
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+        private void InitializeComponent()
+        {
+            this.listBox1 = new System.Windows.Forms.ListBox();
+            this.buttonOpen = new System.Windows.Forms.Button();
+            this.label1 = new System.Windows.Forms.Label();
+            this.textBoxFilter = new System.Windows.Forms.TextBox();
+            this.button1 = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // listBox1
+            // 
+            this.listBox1.FormattingEnabled = true;
+            this.listBox1.Location = new System.Drawing.Point(12, 41);
+            this.listBox1.Name = "listBox1";
+            this.listBox1.Size = new System.Drawing.Size(477, 303);
+            this.listBox1.TabIndex = 20;
+            // 
+            // buttonOpen
+            // 
+            this.buttonOpen.Location = new System.Drawing.Point(414, 10);
+            this.buttonOpen.Name = "buttonOpen";
+            this.buttonOpen.Size = new System.Drawing.Size(75, 23);
+            this.buttonOpen.TabIndex = 33;
+            this.buttonOpen.Text = "Open";
+            this.buttonOpen.UseVisualStyleBackColor = true;
+            this.buttonOpen.Click += new System.EventHandler(this.buttonOpen_Click);
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.Location = new System.Drawing.Point(225, 14);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(29, 13);
+            this.label1.TabIndex = 35;
+            this.label1.Text = "Filter";
+            // 
+            // textBoxFilter
+            // 
+            this.textBoxFilter.Location = new System.Drawing.Point(260, 11);
+            this.textBoxFilter.Name = "textBoxFilter";
+            this.textBoxFilter.Size = new System.Drawing.Size(100, 20);
+            this.textBoxFilter.TabIndex = 36;
+            this.textBoxFilter.TextChanged += new System.EventHandler(this.textBoxFilter_TextChanged);
+            // 
+            // button1
+            // 
+            this.button1.Location = new System.Drawing.Point(366, 9);
+            this.button1.Name = "button1";
+            this.button1.Size = new System.Drawing.Size(42, 23);
+            this.button1.TabIndex = 37;
+            this.button1.Text = "Filter";
+            this.button1.UseVisualStyleBackColor = true;
+            // 
+            // GetDialogListBoxForm
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(501, 354);
+            this.Controls.Add(this.button1);
+            this.Controls.Add(this.textBoxFilter);
+            this.Controls.Add(this.label1);
+            this.Controls.Add(this.buttonOpen);
+            this.Controls.Add(this.listBox1);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "GetDialogListBoxForm";
+            this.Text = "GetDialogListBoxForm";
+            this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.buttonOpen_KeyPress);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        /// <summary>
+        /// outputIndex is the position in the list as currently shown, which after filtering is not
+        /// the position in the array that was passed in.
+        /// </summary>
+        private void buttonOpen_Click(object sender, EventArgs e)
+        {
+            outputIndex = listBox1.SelectedIndex;
+            output = listBox1.SelectedItem.ToString();
+            Close();
+            Dispose();
+        }
+
+        private void buttonOpen_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (e.KeyChar == '\r')
+                this.buttonOpen_Click(sender, e);
+        }
+
+        /// <summary>
+        /// While nothing matches the filter, Open is disabled, so the button cannot run
+        /// buttonOpen_Click with no selection.
+        /// </summary>
+        private void textBoxFilter_TextChanged(object sender, EventArgs e)
+        {
+            string[] tempList =  BasicFunctions.array_filter(list, textBoxFilter.Text.ToLower(), true);
+            listBox1.Items.Clear();
+            listBox1.Items.AddRange(tempList);
+
+            if (tempList.Length > 0)
+            {
+                listBox1.SelectedIndex = 0;
+                buttonOpen.Enabled = true;
+            }
+            else
+                buttonOpen.Enabled = false;
+        }
+    }
+
+    public class GetDialogListBox
+    {
+        /// <summary>
+        /// An empty list shows a warning and returns "" without opening the form.
+        /// </summary>
+        static public string Show(string[] ListItems, string Caption, bool ShowFilter)
+        {
+            if (ListItems.Length > 0)
+            {
+                GetDialogListBoxForm dF = new GetDialogListBoxForm(ListItems, Caption, ShowFilter);
+                dF.ShowDialog();
+                return dF.output;
+            }
+            else
+            {
+                BasicFunctions.show_warning("There are no items.");
+                return "";
+            }
+        }
+        /// <summary>
+        /// Returns -1 for an empty list and also when the form closes without a choice.
+        /// </summary>
+        static public int ShowIndex(string[] ListItems, string Caption, bool ShowFilter)
+        {
+            if (ListItems.Length > 0)
+            {
+                GetDialogListBoxForm dF = new GetDialogListBoxForm(ListItems, Caption, ShowFilter);
+                dF.ShowDialog();
+                return dF.outputIndex;
+            }
+            else
+            {
+                BasicFunctions.show_warning("There are no items.");
+                return -1;
+            }
+        }
+    }
+}
