@@ -21,6 +21,55 @@ namespace LibSelleren
         }
     }
 
+    /// <summary>
+    /// Shows the text multi-line, read-only and scrollable until the form is closed.
+    /// </summary>
+    class DebugForm : Form
+    {
+        private TextBox textBox1;
+        private System.ComponentModel.IContainer components = null;
+
+        public DebugForm(string text)
+        {
+            this.InitializeComponent();
+            this.textBox1.Text = text;
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+        private void InitializeComponent()
+        {
+            this.textBox1 = new System.Windows.Forms.TextBox();
+            this.SuspendLayout();
+            // 
+            // textBox1
+            // 
+            this.textBox1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.textBox1.Multiline = true;
+            this.textBox1.Name = "textBox1";
+            this.textBox1.ReadOnly = true;
+            this.textBox1.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+            this.textBox1.TabIndex = 0;
+            // 
+            // DebugForm
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(501, 354);
+            this.Controls.Add(this.textBox1);
+            this.Name = "DebugForm";
+            this.Text = "Debug";
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+    }
+
     public class GetDialogTextBox
     {
         /// <summary>
@@ -68,6 +117,167 @@ namespace LibSelleren
                 BasicFunctions.show_warning("Value entered is not a valid decimal.");
                 return ShowDecimal(text, caption, defaultValue);
             }
+        }
+    }
+
+    /// <summary>
+    /// output stays "" if the form closes without OK being used.
+    /// </summary>
+    class GetDialogTextBoxForm : Form
+    {
+        public string output = "";
+        private Label label1;
+        private TextBox textBox1;
+        private Button buttonOK;
+        private System.ComponentModel.IContainer components = null;
+
+        public GetDialogTextBoxForm(string text, string caption, bool hideChar, string defaultValue)
+        {
+            this.InitializeComponent();
+            this.Text = caption;
+            this.label1.Text = text;
+            this.textBox1.UseSystemPasswordChar = hideChar;
+            this.textBox1.Text = defaultValue;
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+        private void InitializeComponent()
+        {
+            this.label1 = new System.Windows.Forms.Label();
+            this.textBox1 = new System.Windows.Forms.TextBox();
+            this.buttonOK = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // label1
+            // 
+            this.label1.Location = new System.Drawing.Point(12, 9);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(314, 36);
+            this.label1.TabIndex = 0;
+            // 
+            // textBox1
+            // 
+            this.textBox1.Location = new System.Drawing.Point(12, 48);
+            this.textBox1.Name = "textBox1";
+            this.textBox1.Size = new System.Drawing.Size(233, 20);
+            this.textBox1.TabIndex = 1;
+            // 
+            // buttonOK
+            // 
+            this.buttonOK.Location = new System.Drawing.Point(251, 46);
+            this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Size = new System.Drawing.Size(75, 23);
+            this.buttonOK.TabIndex = 2;
+            this.buttonOK.Text = "OK";
+            this.buttonOK.UseVisualStyleBackColor = true;
+            this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
+            // 
+            // GetDialogTextBoxForm
+            // 
+            this.AcceptButton = this.buttonOK;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(338, 81);
+            this.Controls.Add(this.buttonOK);
+            this.Controls.Add(this.textBox1);
+            this.Controls.Add(this.label1);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "GetDialogTextBoxForm";
+            this.Text = "GetDialogTextBoxForm";
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        private void buttonOK_Click(object sender, EventArgs e)
+        {
+            output = textBox1.Text;
+            Close();
+        }
+    }
+
+    /// <summary>
+    /// Shows the library's name and version, read from its assembly.
+    /// </summary>
+    class AboutBoxForm : Form
+    {
+        private Label labelProductName;
+        private Label labelVersion;
+        private Button buttonOK;
+        private System.ComponentModel.IContainer components = null;
+
+        public AboutBoxForm()
+        {
+            this.InitializeComponent();
+            System.Reflection.AssemblyName assembly = typeof(AboutBoxForm).Assembly.GetName();
+            this.Text = "About " + assembly.Name;
+            this.labelProductName.Text = assembly.Name;
+            this.labelVersion.Text = "Version " + assembly.Version;
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+        private void InitializeComponent()
+        {
+            this.labelProductName = new System.Windows.Forms.Label();
+            this.labelVersion = new System.Windows.Forms.Label();
+            this.buttonOK = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // labelProductName
+            // 
+            this.labelProductName.Location = new System.Drawing.Point(12, 9);
+            this.labelProductName.Name = "labelProductName";
+            this.labelProductName.Size = new System.Drawing.Size(233, 17);
+            this.labelProductName.TabIndex = 0;
+            // 
+            // labelVersion
+            // 
+            this.labelVersion.Location = new System.Drawing.Point(12, 32);
+            this.labelVersion.Name = "labelVersion";
+            this.labelVersion.Size = new System.Drawing.Size(233, 17);
+            this.labelVersion.TabIndex = 1;
+            // 
+            // buttonOK
+            // 
+            this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.buttonOK.Location = new System.Drawing.Point(170, 58);
+            this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Size = new System.Drawing.Size(75, 23);
+            this.buttonOK.TabIndex = 2;
+            this.buttonOK.Text = "OK";
+            this.buttonOK.UseVisualStyleBackColor = true;
+            // 
+            // AboutBoxForm
+            // 
+            this.AcceptButton = this.buttonOK;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(257, 93);
+            this.Controls.Add(this.buttonOK);
+            this.Controls.Add(this.labelVersion);
+            this.Controls.Add(this.labelProductName);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "AboutBoxForm";
+            this.Text = "AboutBoxForm";
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
         }
     }
 
