@@ -396,12 +396,12 @@ namespace LibSelleren
         //Return current time in long format | hh:mm:ss +t
         public static string calendar_print_time()
         {
-            return DateTime.Now.GetDateTimeFormats()[27];
+            return DateTime.Now.ToLongTimeString();
         }
         //Returns the current date and time | yyyy-mm-dd hh:mm:ss
         public static string calendar_print_datetime()
         {
-            return DateTime.Now.GetDateTimeFormats()[12];
+            return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
         #endregion
 
@@ -827,15 +827,15 @@ namespace LibSelleren
             return null;
         }
         /// <summary>
-        /// The result starts with item's elements, followed by List's elements.
+        /// The result starts with List's elements, followed by item's elements.
         /// </summary>
         public static int[] array_append(int[] List,int[] item)
         {
-            for (int i = 0; i < List.Length; i++)
+            for (int i = 0; i < item.Length; i++)
             {
-                item = array_append(item, List[i]);
+                List = array_append(List, item[i]);
             }
-            return item;
+            return List;
         }
 
         /// <summary>
@@ -3197,9 +3197,7 @@ namespace LibSelleren
         public static char read(string str)
         {
             println(str);
-            // This returns the first digit of the character code, not the character, so typing 'A'
-            // (65) gives '6'.
-            return Console.Read().ToString()[0];
+            return (char)Console.Read();
         }
         public static int readInt(string str)
         {

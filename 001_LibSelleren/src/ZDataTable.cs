@@ -35,6 +35,8 @@ namespace LibSelleren
             dc.Unique = Unique;
             
             Table.Columns.Add(dc);
+            if (PrimaryKey)
+                Table.PrimaryKey = new DataColumn[] { dc };
         }
 
         public void AddColumn(string ColumnName, Type Datatype)

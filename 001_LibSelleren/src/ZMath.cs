@@ -192,7 +192,7 @@ namespace LibSelleren
         static public double random(double x)
         {
             Random RandomNumber = new Random();
-            return RandomNumber.NextDouble();
+            return RandomNumber.NextDouble() * x;
         }
 
         /// <summary>
@@ -641,7 +641,7 @@ namespace LibSelleren
             {
                 goal = goal + power((X[i] - mean(X)), 2);
             }
-            return goal;
+            return goal / size;
         }
 
         static public double standard_deviation(double[] X)
