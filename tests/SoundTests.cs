@@ -30,6 +30,7 @@ public class SoundTests
             SoundPlayer player = BasicFunctions.sound_load(temp.File("beep.wav"));
             Assert.Equal(temp.File("beep.wav"), player.SoundLocation);
             BasicFunctions.sound_play(player);
+            System.Threading.Thread.Sleep(1000);
             BasicFunctions.sound_loop(player);
             System.Threading.Thread.Sleep(500);
             BasicFunctions.sound_stop(player);
