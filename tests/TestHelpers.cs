@@ -27,7 +27,16 @@ static class UiDriver
             Action<Form> step = queue.Dequeue();
             if (queue.Count == 0)
                 timer.Stop();
-            step(form);
+            try
+            {
+                step(form);
+            }
+            catch (Exception ex)
+            {
+                // A failed step closes its form, so that the test fails instead of waiting.
+                Console.WriteLine(ex);
+                form.Close();
+            }
         };
         timer.Start();
     }

@@ -32,4 +32,4 @@ for _ in $(seq 50); do [ -S "/tmp/.X11-unix/X$display" ] && break; sleep 0.2; do
 
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 cd tests/bin/Debug/net48
-timeout 1200 mono "$runner" Tests.dll -noappdomain
+timeout 600 mono "$runner" Tests.dll -noappdomain
