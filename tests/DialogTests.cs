@@ -79,6 +79,13 @@ public class DialogTests
 
         UiDriver.Drive(f =>
         {
+            UiDriver.Find<TextBox>(f).Text = "blue";
+            UiDriver.Click(f, "Open");
+        });
+        Assert.Equal(3, BasicFunctions.get_list_index(fruit, "Fruit", true));
+
+        UiDriver.Drive(f =>
+        {
             UiDriver.Find<ListBox>(f).SelectedIndex = 2;
             UiDriver.Click(f, "Open");
         });

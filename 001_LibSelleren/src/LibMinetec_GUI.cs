@@ -396,6 +396,7 @@ namespace LibSelleren
             this.MinimizeBox = false;
             this.Name = "GetDialogListBoxForm";
             this.Text = "GetDialogListBoxForm";
+            this.AcceptButton = this.buttonOpen;
             this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.buttonOpen_KeyPress);
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -403,12 +404,11 @@ namespace LibSelleren
         }
 
         /// <summary>
-        /// outputIndex is the position in the list as currently shown, which after filtering is not
-        /// the position in the array that was passed in.
+        /// outputIndex is the position in the array that was passed in, also after filtering.
         /// </summary>
         private void buttonOpen_Click(object sender, EventArgs e)
         {
-            outputIndex = listBox1.SelectedIndex;
+            outputIndex = textBoxFilter.Text == "" ? listBox1.SelectedIndex : Array.IndexOf(list, listBox1.SelectedItem.ToString());
             output = listBox1.SelectedItem.ToString();
             Close();
             Dispose();
