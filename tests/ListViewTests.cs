@@ -105,7 +105,10 @@ public class ListViewTests
             Assert.Equal(new DateTime(2026, 2, 1), picker.Value);
             picker.Value = new DateTime(2026, 3, 15);
             PressEnter(picker);
-            Assert.Equal(new DateTime(2026, 3, 15).ToShortDateString(), view.Items[0].SubItems[3].Text);
+            Assert.Equal("2026/03/15", view.Items[0].SubItems[3].Text);
+            DoubleClickCell(view, 0, 250);
+            Assert.Equal(new DateTime(2026, 3, 15), Editor<DateTimePicker>(view).Value);
+            PressEnter(picker);
 
             view.ColumnColour(0, Color.Yellow);
             Assert.Equal(Color.Yellow, view.Items[0].BackColor);

@@ -67,7 +67,7 @@ namespace LibSelleren
         ///</summary>
         public ListViewAdvance()
         {
-            this.FullRowSelect = false;
+            this.FullRowSelect = true;
             this.Name = "listView1";
             this.Size = new System.Drawing.Size(0, 0);
             this.TabIndex = 0;
@@ -171,8 +171,8 @@ namespace LibSelleren
             {
                 if (e.KeyChar == '\r')
                 {
-                    // A date cell is written in the current culture's short date format.
-                    listViewItem1.SubItems[subItemSelected].Text = dateTimePicker1.Value.ToShortDateString();
+                    // A date cell is written as yyyy/MM/dd, the form that ListViewDoubleClick reads.
+                    listViewItem1.SubItems[subItemSelected].Text = dateTimePicker1.Value.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
                     dateTimePicker1.Hide();
                 }
                 if (e.KeyChar == 27)
@@ -197,7 +197,7 @@ namespace LibSelleren
             }
             else if (myColumnHeader[Columns[subItemSelected].Index].ControlType == ColumnType.DateTimePicker)
             {
-                listViewItem1.SubItems[subItemSelected].Text = dateTimePicker1.Value.ToShortDateString();
+                listViewItem1.SubItems[subItemSelected].Text = dateTimePicker1.Value.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
                 dateTimePicker1.Hide();
             }
         }
