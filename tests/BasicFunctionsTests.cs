@@ -148,19 +148,19 @@ public class BasicFunctionsTests
             string name = temp.File("notes.txt");
             StreamWriter writer = BasicFunctions.file_text_open_write(name);
             BasicFunctions.file_text_write(writer, "first");
-            BasicFunctions.file_text_writeln(writer, 2);
+            BasicFunctions.file_text_write(writer, 2);
+            BasicFunctions.file_text_writeln(writer, 3);
             BasicFunctions.file_text_writeln(writer, true);
             BasicFunctions.file_text_close(writer);
             writer = BasicFunctions.file_text_open_append(name);
             BasicFunctions.file_text_writeln(writer);
             BasicFunctions.file_text_writeln(writer, "last");
             BasicFunctions.file_text_close(writer);
-            Assert.Equal(5, BasicFunctions.file_text_lines(name));
+            Assert.Equal(4, BasicFunctions.file_text_lines(name));
 
             StreamReader reader = BasicFunctions.file_text_open_read(name);
             Assert.Equal("f", BasicFunctions.file_text_read(reader));
-            Assert.Equal("irst", BasicFunctions.file_text_readln(reader));
-            Assert.Equal("2", BasicFunctions.file_text_readln(reader));
+            Assert.Equal("irst23", BasicFunctions.file_text_readln(reader));
             Assert.Equal("True", BasicFunctions.file_text_readln(reader));
             Assert.Equal("", BasicFunctions.file_text_readln(reader));
             Assert.False(BasicFunctions.file_text_eof(reader));

@@ -2175,7 +2175,7 @@ namespace LibSelleren
         {
             try
             {
-                fileID.WriteLine(str);
+                fileID.Write(str);
             }
             catch (Exception ex)
             {
@@ -2186,7 +2186,7 @@ namespace LibSelleren
         {
             try
             {
-                fileID.WriteLine(str);
+                fileID.Write(str);
             }
             catch (Exception ex)
             {
