@@ -235,8 +235,20 @@ public class BasicFunctionsTests
             Assert.Equal(a, BasicFunctions.filename_path("a.txt"));
             Assert.Equal("abc", BasicFunctions.filename_legal("a:b?c"));
 
-            BasicFunctions.file_gzip_compress(a);
-            Assert.True(new FileInfo(a + ".gz").Length < new FileInfo(a).Length);
+            TextWriter previousOut = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                BasicFunctions.file_gzip_compress(a);
+            }
+            finally
+            {
+                Console.SetOut(previousOut);
+            }
+            long compressed = new FileInfo(a + ".gz").Length;
+            Assert.True(compressed < new FileInfo(a).Length);
+            Assert.Equal("Compressed a.txt from 800 to " + compressed + " bytes.", output.ToString().Trim());
             string original = File.ReadAllText(a);
             File.Delete(a);
             BasicFunctions.file_gzip_decompress(a + ".gz");
