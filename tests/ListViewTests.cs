@@ -22,15 +22,33 @@ public class ListViewTests
     static void DoubleClickCell(ListView view, int row, int x)
     {
         Rectangle bounds = view.Items[row].Bounds;
+        DoubleClickAt(view, x, bounds.Y + bounds.Height / 2);
+    }
+
+    static void DoubleClickAt(ListView view, int x, int y)
+    {
         view.Focus();
-        UiDriver.Raise(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 2, x, bounds.Y + bounds.Height / 2, 0));
+        UiDriver.Raise(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 2, x, y, 0));
         UiDriver.Raise(view, "OnDoubleClick", EventArgs.Empty);
         Application.DoEvents();
     }
 
     static void PressEnter(Control editor)
     {
-        UiDriver.Raise(editor, "OnKeyPress", new KeyPressEventArgs('\r'));
+        PressKey(editor, '\r');
+    }
+
+    static void PressKey(Control editor, char key)
+    {
+        UiDriver.Raise(editor, "OnKeyPress", new KeyPressEventArgs(key));
+        Application.DoEvents();
+    }
+
+    /// <summary>Presses Esc in the editor, then moves the focus back to the view.</summary>
+    static void Cancel(ListView view, Control editor)
+    {
+        PressKey(editor, (char)27);
+        view.Focus();
         Application.DoEvents();
     }
 
@@ -63,6 +81,19 @@ public class ListViewTests
             Assert.Equal("washer", view.Items[1].SubItems[1].Text);
             Assert.False(box.Visible);
 
+            DoubleClickCell(view, 1, 100);
+            box.Text = "typed";
+            Cancel(view, box);
+            Assert.Equal("washer", view.Items[1].SubItems[1].Text);
+            Assert.False(box.Visible);
+
+            // A column border, the space right of the last column and the space below the rows
+            // open no editor.
+            DoubleClickCell(view, 1, 60);
+            DoubleClickCell(view, 1, 320);
+            DoubleClickAt(view, 100, 170);
+            Assert.DoesNotContain(view.Controls.Cast<Control>(), c => c.Visible);
+
             DoubleClickCell(view, 0, 200);
             Editor<ComboBox>(view).SelectedIndex = 1;
             Assert.Equal("Large", view.Items[0].SubItems[2].Text);
@@ -92,12 +123,20 @@ public class ListViewTests
             box.Text = "washer";
             PressEnter(box);
             Assert.Equal("washer", view.Items[0].SubItems[1].Text);
+            DoubleClickCell(view, 0, 80);
+            Editor<TextBox>(view).Text = "typed";
+            Cancel(view, Editor<TextBox>(view));
+            Assert.Equal("washer", view.Items[0].SubItems[1].Text);
 
             DoubleClickCell(view, 0, 170);
             CheckBox check = Editor<CheckBox>(view);
             Assert.False(check.Checked);
             check.Checked = true;
             PressEnter(check);
+            Assert.Equal("True", view.Items[0].SubItems[2].Text);
+            DoubleClickCell(view, 0, 170);
+            check.Checked = false;
+            Cancel(view, check);
             Assert.Equal("True", view.Items[0].SubItems[2].Text);
 
             DoubleClickCell(view, 0, 250);
@@ -109,6 +148,11 @@ public class ListViewTests
             DoubleClickCell(view, 0, 250);
             Assert.Equal(new DateTime(2026, 3, 15), Editor<DateTimePicker>(view).Value);
             PressEnter(picker);
+
+            // The space right of the last column and the space below the rows open no editor.
+            DoubleClickCell(view, 0, 350);
+            DoubleClickAt(view, 100, 170);
+            Assert.DoesNotContain(view.Controls.Cast<Control>(), c => c.Visible);
 
             view.ColumnColour(0, Color.Yellow);
             Assert.Equal(Color.Yellow, view.Items[0].BackColor);

@@ -89,6 +89,11 @@ namespace LibSelleren
             myControl.LostFocus += new EventHandler(FocusOver);
             myControl.Hide();
             myControl.Text = "";
+            // The check box and date editors are reused, so their handlers are attached once.
+            this.checkBox1.KeyPress += new KeyPressEventHandler(EditOver);
+            this.checkBox1.LostFocus += new EventHandler(FocusOver);
+            this.dateTimePicker1.KeyPress += new KeyPressEventHandler(EditOver);
+            this.dateTimePicker1.LostFocus += new EventHandler(FocusOver);
         }
         ///<summary>
         ///Sets the columns of the ListViewAdvance Control
@@ -154,7 +159,12 @@ namespace LibSelleren
                     myControl.Hide();
                 }
                 if (e.KeyChar == 27)
+                {
+                    // Hiding makes the editor lose focus, and FocusOver then writes back the
+                    // value it opened with.
+                    myControl.Text = (string)myControlValue;
                     myControl.Hide();//Esc Key
+                }
             }
             else if (myColumnHeader[Columns[subItemSelected].Index].ControlType == ColumnType.CheckBox)
             {
@@ -165,7 +175,10 @@ namespace LibSelleren
                     checkBox1.Hide();
                 }
                 if (e.KeyChar == 27)
+                {
+                    checkBox1.Checked = myControlValueCheckBox;
                     checkBox1.Hide();//Esc Key
+                }
             }
             else if (myColumnHeader[Columns[subItemSelected].Index].ControlType == ColumnType.DateTimePicker)
             {
@@ -176,7 +189,10 @@ namespace LibSelleren
                     dateTimePicker1.Hide();
                 }
                 if (e.KeyChar == 27)
+                {
+                    dateTimePicker1.Value = myControlValueDateTime;
                     dateTimePicker1.Hide();//Esc Key
+                }
             }
         }
         /// <summary>
@@ -209,6 +225,9 @@ namespace LibSelleren
         /// </summary>
         void ListViewDoubleClick(object sender, EventArgs e)
         {
+            // A double-click below the rows has no item to edit.
+            if (listViewItem1 == null)
+                return;
             int x0 = 0;
             int x1 = this.Columns[0].Width;
 
@@ -220,6 +239,8 @@ namespace LibSelleren
                     subItemSelected = i;
                     break;
                 }
+                else if (i == this.Columns.Count - 1)
+                    return; // right of the last column
                 else
                 {
                     x0 = x1;
@@ -242,7 +263,8 @@ namespace LibSelleren
             else if (myColumnHeader[Columns[subItemSelected].Index].ControlType == ColumnType.TextBox)
             {
                 // A new TextBox is made for each text edit, with both handlers attached, and
-                // myControl then refers to it.
+                // myControl then refers to it. The previous editor is disposed.
+                this.myControl.Dispose();
                 this.myControl = new TextBox();
                 this.myControl.KeyPress += new KeyPressEventHandler(EditOver);
                 this.myControl.LostFocus += new EventHandler(FocusOver);
@@ -257,8 +279,6 @@ namespace LibSelleren
             }
             else if (myColumnHeader[Columns[subItemSelected].Index].ControlType == ColumnType.CheckBox)
             {
-                this.checkBox1.KeyPress += new KeyPressEventHandler(EditOver);
-                this.checkBox1.LostFocus += new EventHandler(FocusOver);
                 this.Controls.Add(checkBox1);
                 this.checkBox1.Size = new System.Drawing.Size(this.Columns[subItemSelected].Width, listViewItem1.Bounds.Bottom - listViewItem1.Bounds.Top);
                 this.checkBox1.Location = new System.Drawing.Point(x0, listViewItem1.Bounds.Y);
@@ -268,8 +288,6 @@ namespace LibSelleren
             }
             else if (myColumnHeader[Columns[subItemSelected].Index].ControlType == ColumnType.DateTimePicker)
             {
-                this.dateTimePicker1.KeyPress += new KeyPressEventHandler(EditOver);
-                this.dateTimePicker1.LostFocus += new EventHandler(FocusOver);
                 this.Controls.Add(this.dateTimePicker1);
                 this.dateTimePicker1.Size = new System.Drawing.Size(this.Columns[subItemSelected].Width, listViewItem1.Bounds.Bottom - listViewItem1.Bounds.Top);
                 this.dateTimePicker1.Location = new System.Drawing.Point(x0, listViewItem1.Bounds.Y);

@@ -152,7 +152,11 @@ namespace LibSelleren
                 editBox.Hide();
             }
             if (e.KeyChar == (int)Keys.Escape)
+            {
+                // Hiding the box makes it lose focus, and FocusOver then writes back the old text.
+                editBox.Text = subItemText;
                 editBox.Hide();
+            }
         }
 
         /// <summary>
@@ -170,18 +174,23 @@ namespace LibSelleren
         /// </summary>
         private void LVEDoubleClick(object sender, EventArgs e)
         {
+            // A double-click below the rows has no item to edit.
+            if (li == null)
+                return;
             int X = mouse_x;
             int size1 = 0, size2 = this.Columns[0].Width;
 
             for (int i = 0; i < this.Columns.Count; i++)
             {
                 // Strict bounds, so an x lying exactly on a column border does not match that
-                // column.
+                // column, and such an x, or one right of the last column, edits nothing.
                 if (X > size1 && X < size2)
                 {
                     subItemSelected = i;
                     break;
                 }
+                if (i == this.Columns.Count - 1)
+                    return;
                 size1 = size2;
                 size2 += this.Columns[i + 1].Width;
             }
