@@ -30,8 +30,9 @@ public class ZOleDBTests
             db.InsertRow("Parts", new[] { "Code", "Name", "Qty" }, new[] { "A1", "O'Brien bolt", "5" });
             db.InsertRow("Parts", new[] { "Code", "Name", "Qty" }, new[] { "B2", "nut", "7" });
             db.InsertRow("Tags", "Tag", "steel");
+            db.InsertRow("Tags", "Tag", "brass");
             Assert.Equal(2, db.RowCount("Parts"));
-            Assert.Equal(1, db.RowCount("Tags"));
+            Assert.Equal(2, db.RowCount("Tags"));
 
             Assert.Equal(new[] { "A1", "O'Brien bolt", "5" }, db.DataRowToStringArray(db.SelectRow("Parts", "Name", "O'Brien bolt")));
             Assert.Null(db.SelectRow("Parts", "Code", "Z9"));
@@ -52,11 +53,17 @@ public class ZOleDBTests
 
             db.DeleteRow("Parts", "Code", "B2");
             Assert.Equal(new[] { "A1", "C3" }, Codes(db.GetTable("Parts").Select()));
-            db.DeleteRow("Tags", true);
-            Assert.Equal(0, db.RowCount("Tags"));
+            db.DeleteRow("Tags", "Tag = 'steel'");
+            Assert.Equal(new[] { "brass" }, db.DataTableToStringArray(db.GetTable("Tags")).Select(r => r[0]));
             db.ExecuteCommand("DELETE FROM Parts WHERE Code = 'C3'");
             Assert.Equal(1, db.RowCount("Parts"));
             Assert.Equal("Date_", db.LegalEntryName("Date"));
+
+            // A table made while the connection is open leaves it open for the next command.
+            db.CreateTable("Bins", new[] { "Bin" });
+            Assert.True(db.IsOpen());
+            db.InsertRow("Bins", "Bin", "B-7");
+            Assert.Equal(1, db.RowCount("Bins"));
 
             db.Close();
             Assert.Equal("ZOleDB Status: Closed", db.GetStatus());

@@ -39,7 +39,7 @@ namespace LibSelleren
 
         public void Open()
         {
-            if (MyConn.State == ConnectionState.Closed)
+            if (MyConn != null && MyConn.State == ConnectionState.Closed)
             {
                 MyConn.Open();
                 cmd.Connection = MyConn;
@@ -239,9 +239,8 @@ namespace LibSelleren
         {
             try
             {
-                cmd.CommandText = "DELETE FROM " + TableName + " WHERE @where";
+                cmd.CommandText = "DELETE FROM " + TableName + " WHERE " + Where;
                 cmd.Parameters.Clear();
-                cmd.Parameters.AddWithValue("@where", Where);
                 cmd.ExecuteNonQuery();
             }
             catch (OleDbException e)
@@ -412,12 +411,15 @@ namespace LibSelleren
                 String Command;
                 Command = "CREATE TABLE " + TableName + " (" + FCommand + ");";
                 
-                // Perform the sql creation command;
-                this.MyConn.Open();
+                // Perform the sql creation command; a connection that was already open stays open.
+                bool wasOpen = IsOpen();
+                if (!wasOpen)
+                    this.MyConn.Open();
                 this.cmd.Connection = MyConn;
                 cmd.CommandText = Command;
                 int numberOfRecords = cmd.ExecuteNonQuery();
-                MyConn.Close();
+                if (!wasOpen)
+                    MyConn.Close();
             }
             catch (OleDbException e)
             {
