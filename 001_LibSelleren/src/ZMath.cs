@@ -26,9 +26,15 @@ namespace LibSelleren
 
         static public double E = 2.7182818284590452353602874713527;
 
+        /// <summary>
+        /// One generator serves every call: generators made in quick succession share a
+        /// time-based seed and give the same numbers.
+        /// </summary>
+        static private Random Generator = new Random();
+
         static public double random()
         {
-            Random RandomNumber = new Random();
+            Random RandomNumber = Generator;
             return RandomNumber.NextDouble();
         }
         /// <summary>
@@ -36,7 +42,7 @@ namespace LibSelleren
         /// </summary>
         static public int random_int(int max)
         {
-            Random RandomNumber = new Random();
+            Random RandomNumber = Generator;
             return RandomNumber.Next(max);
         }
 
@@ -45,7 +51,7 @@ namespace LibSelleren
         /// </summary>
         static public int random_int(int min, int max)
         {
-            Random RandomNumber = new Random();
+            Random RandomNumber = Generator;
             return RandomNumber.Next(min, max);
         }
 
@@ -191,7 +197,7 @@ namespace LibSelleren
 
         static public double random(double x)
         {
-            Random RandomNumber = new Random();
+            Random RandomNumber = Generator;
             return RandomNumber.NextDouble() * x;
         }
 
