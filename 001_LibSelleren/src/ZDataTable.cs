@@ -108,13 +108,11 @@ namespace LibSelleren
         {
             if (BasicFunctions.file_exists(Table.TableName + ".xml"))
             {
-                StreamReader sr1 = new StreamReader(Table.TableName + "_Scheme.xml");
-                Table.ReadXmlSchema(sr1);
-                sr1.Close();
+                using (StreamReader sr1 = new StreamReader(Table.TableName + "_Scheme.xml"))
+                    Table.ReadXmlSchema(sr1);
 
-                StreamReader sr = new StreamReader(Table.TableName + ".xml");
-                Table.ReadXml(sr);
-                sr.Close();
+                using (StreamReader sr = new StreamReader(Table.TableName + ".xml"))
+                    Table.ReadXml(sr);
             }
             else
             {
