@@ -279,6 +279,39 @@ public class BasicFunctionsTests
     }
 
     [Fact]
+    public void ExceptionHandlerShowsOneBoxWhenTheLogCannotBeOpened()
+    {
+        using (TempFolder temp = new TempFolder())
+        {
+            // A folder named errors.log cannot be opened for appending. A second box means the
+            // handler reported its own failure; removing the folder then lets the run end.
+            Directory.CreateDirectory(temp.File("errors.log"));
+            int boxes = 0;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 150 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible && f.Tag == null).ToArray())
+                {
+                    box.Tag = "closed";
+                    if (++boxes == 2)
+                        Directory.Delete(temp.File("errors.log"));
+                    box.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                BasicFunctions.exception_handler(new InvalidOperationException("the valve stuck"));
+            }
+            finally
+            {
+                timer.Stop();
+            }
+            Assert.Equal(1, boxes);
+        }
+    }
+
+    [Fact]
     public void ExecuteShellStartsAProgram()
     {
         using (TempFolder temp = new TempFolder())

@@ -2678,13 +2678,22 @@ namespace LibSelleren
         #region System Functions
         /// <summary>
         /// The message box appears first. The log is then appended to errors.log in the current
-        /// working directory.
+        /// working directory. A log that cannot be opened is skipped, since reporting that failure
+        /// here would call this handler again.
         /// </summary>
         public static void exception_handler(Exception msg)
         {
             show_error("An error occured.\nStack trace saved to errors.log\n\n" + msg.Message);
 
-            StreamWriter stk = file_text_open_append("errors.log");
+            StreamWriter stk;
+            try
+            {
+                stk = File.AppendText("errors.log");
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             file_text_writeln(stk, calendar_print_datetime());
             file_text_writeln(stk, msg.Message);
