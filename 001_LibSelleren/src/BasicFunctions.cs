@@ -2877,9 +2877,10 @@ namespace LibSelleren
             mailer.SMTP_Port = 25;
             mailer.EnableSSL = true;
             mailer.AddressFrom = "libuser@mail.example";
-            mailer.SMTP_Username = "libuser";
+            // The account comes from the environment, not from the code.
+            mailer.SMTP_Username = Environment.GetEnvironmentVariable("SMTP_USERNAME");
 
-            mailer.SMTP_Password = "<SMTP_PASSWORD>";
+            mailer.SMTP_Password = Environment.GetEnvironmentVariable("SMTP_PASSWORD");
 
             mailer.AddressTo = "libuser@inbox.example";
             mailer.Subject = subject;
