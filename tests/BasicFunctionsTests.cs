@@ -97,6 +97,18 @@ public class BasicFunctionsTests
     {
         Assert.Equal("1,2.5,3", BasicFunctions.array_toCSV(new[] { 1, 2.5, 3 }).Replace(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, "."));
         Assert.Equal(new[] { 1, 0, 3.0 }, BasicFunctions.array_fromCSV("1,x,3"));
+        CultureInfo previous = CultureInfo.CurrentCulture;
+        try
+        {
+            // A culture whose decimal separator is the comma still reads back what it wrote.
+            CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+            Assert.Equal("1,2.5,3", BasicFunctions.array_toCSV(new[] { 1, 2.5, 3 }));
+            Assert.Equal(new[] { 1, 2.5, 3 }, BasicFunctions.array_fromCSV("1,2.5,3"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = previous;
+        }
         Assert.Equal(new[] { "a", "b" }, BasicFunctions.array_append((string[])null, "a").Concat(new[] { "b" }));
         Assert.Equal(new[] { "a", "b", "c" }, BasicFunctions.array_append(new[] { "a" }, new[] { "b", "c" }));
         Assert.Equal(new[] { 1.0, 2, 3 }, BasicFunctions.array_append(new[] { 1.0 }, new[] { 2.0, 3 }));
@@ -356,7 +368,8 @@ public class BasicFunctionsTests
         Assert.Equal(5, BasicFunctions.toInt(101, 2));
         Assert.Equal("110", BasicFunctions.toBin(6));
         Assert.Equal(100, BasicFunctions.toOct(64));
-        Assert.Equal(10, BasicFunctions.toHex(16));
+        Assert.Equal("10", BasicFunctions.toHex(16));
+        Assert.Equal("FF", BasicFunctions.toHex(255));
         Assert.Equal(DayOfWeek.Monday, BasicFunctions.ParseEnum<DayOfWeek>("Monday"));
         Assert.Null(BasicFunctions.ParseEnum<DayOfWeek>("monday"));
     }

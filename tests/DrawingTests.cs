@@ -33,6 +33,10 @@ public class DrawingTests
             Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(70, 27).ToArgb());
             bool textDrawn = Enumerable.Range(10, 30).Any(x => Enumerable.Range(60, 25).Any(y => bitmap.GetPixel(x, y).R < 100));
             Assert.True(textDrawn);
+
+            // Rotated text turns only itself, not what is drawn after it.
+            BasicFunctions.draw_text(g, BasicFunctions.draw_create_font("DejaVu Sans", 14, BasicFunctions.fs_bold, Color.Black, StringAlignment.Near, StringAlignment.Near, 45), "W", 60, 0);
+            Assert.True(g.Transform.IsIdentity);
         }
         using (PictureBox box = new PictureBox { Size = new Size(40, 40) })
         using (Graphics g = BasicFunctions.draw_init(box))

@@ -299,15 +299,16 @@ namespace LibSelleren
         //Prints an image file at its original size
         public static void pr_print_image(PrintPageEventArgs g, string filename, float x, float y)
         {
-            // The file is opened once to draw it and once each for its width and height.
-            g.Graphics.DrawImage(Image.FromFile(filename), x, y, Image.FromFile(filename).Width, Image.FromFile(filename).Height);
+            using (Image image = Image.FromFile(filename))
+                g.Graphics.DrawImage(image, x, y, image.Width, image.Height);
         }
         //Scales to print image file, lower value makes image smaller, higher value bigger
         public static void pr_print_image_scale(PrintPageEventArgs g, string filename, float x, float y, float factor)
         {
             // A factor of 0.5 draws a 200x100 image as 100x50, and a factor of 2 draws it as
             // 400x200.
-            g.Graphics.DrawImage(Image.FromFile(filename), x, y, Image.FromFile(filename).Width * factor, Image.FromFile(filename).Height * factor);
+            using (Image image = Image.FromFile(filename))
+                g.Graphics.DrawImage(image, x, y, image.Width * factor, image.Height * factor);
         }
 
         //A simple demo function that will create a new print document, write to it
@@ -454,8 +455,11 @@ namespace LibSelleren
                 ms.Position = 0;
                 using (GZipStream zip = new GZipStream(ms, CompressionMode.Decompress))
                 {
-                    // A single Read call fills the buffer. Any bytes it does not fill stay zero.
-                    zip.Read(buffer, 0, buffer.Length);
+                    // Read may return fewer bytes than asked, so it is called until the buffer is
+                    // full or the data ends.
+                    int read = 0, count;
+                    while (read < buffer.Length && (count = zip.Read(buffer, read, buffer.Length - read)) > 0)
+                        read += count;
                 }
 
                 return Encoding.Unicode.GetString(buffer, 0, buffer.Length);
@@ -658,21 +662,21 @@ namespace LibSelleren
             string rString = "";
             for (int i = 0; i < array.Length; i++)
                 if (i != array.Length - 1)
-                    rString += array[i] + ",";
+                    rString += array[i].ToString(CultureInfo.InvariantCulture) + ",";
                 else
-                    rString += array[i];
+                    rString += array[i].ToString(CultureInfo.InvariantCulture);
 
             return rString;
         }
         public static double[] array_fromCSV(string csv)
         {
             // An empty string splits into one element, which gives [0]. Values that do not parse
-            // also become 0.
+            // also become 0. Numbers are read in the invariant culture that array_toCSV writes.
             string[] values = csv.Split(',');
             double[] d = new double[values.Length];
 
             for (int i = 0; i < values.Length; i++)
-                d[i] = toDouble(values[i]);
+                double.TryParse(values[i], NumberStyles.Float, CultureInfo.InvariantCulture, out d[i]);
 
             return d;
         }
@@ -1559,8 +1563,9 @@ namespace LibSelleren
         }
         public static void draw_text(Graphics g, ZFont font, string str, float x, float y)
         {
-            // RotateTransform adds to g's current transform and is not undone here, so later
-            // drawing on the same g is rotated too.
+            // RotateTransform adds to g's current transform, so the state saved here is restored
+            // after drawing and later drawing on the same g is not rotated.
+            GraphicsState state = g.Save();
             if(font.rotate != 0)
                 g.RotateTransform(font.rotate);
                               
@@ -1568,6 +1573,7 @@ namespace LibSelleren
                 g.DrawString(str, font.font, new SolidBrush(font.brushColour), x, y, font.format);
             else
                 g.DrawString(str, font.font, new SolidBrush(font.brushColour), x, y);                 
+            g.Restore(state);
         }
         public static void draw_line(Graphics g, Pen p, float x1, float y1, float x2, float y2)
         {
@@ -1599,11 +1605,13 @@ namespace LibSelleren
         }
         public static void draw_image(Graphics g, string filename, float x, float y)
         {
-            g.DrawImage(Image.FromFile(filename), x, y, Image.FromFile(filename).Width, Image.FromFile(filename).Height);
+            using (Image image = Image.FromFile(filename))
+                g.DrawImage(image, x, y, image.Width, image.Height);
         }
         public static void draw_image_scale(Graphics g, string filename, float x, float y, float factor)
         {
-            g.DrawImage(Image.FromFile(filename), x, y, Image.FromFile(filename).Width * factor, Image.FromFile(filename).Height * factor);
+            using (Image image = Image.FromFile(filename))
+                g.DrawImage(image, x, y, image.Width * factor, image.Height * factor);
         }
         #endregion
 
@@ -1631,6 +1639,7 @@ namespace LibSelleren
                 b.Save(input, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
 
+            input.Position = 0;
             return Image.FromStream(input);
         }
         public static Image Image_GrayScale_Red(Image image)
@@ -1649,6 +1658,7 @@ namespace LibSelleren
                 b.Save(output, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
 
+            output.Position = 0;
             return Image.FromStream(output);
         }
         public static Image Image_GrayScale_Green(Image image)
@@ -1667,6 +1677,7 @@ namespace LibSelleren
                 b.Save(output, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
 
+            output.Position = 0;
             return Image.FromStream(output);
         }
         public static Image Image_GrayScale_Blue(Image image)
@@ -1685,6 +1696,7 @@ namespace LibSelleren
                 b.Save(output, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
 
+            output.Position = 0;
             return Image.FromStream(output);
         }
         public static Image Image_GrayScale_Formula(Image image)
@@ -1706,6 +1718,7 @@ namespace LibSelleren
                 b.Save(output, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
 
+            output.Position = 0;
             return Image.FromStream(output);
         }
         public static Image Image_BlackAndWhite(Image image)
@@ -1729,6 +1742,7 @@ namespace LibSelleren
                 b.Save(output, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
 
+            output.Position = 0;
             return Image.FromStream(output);
         }
         public static Image Image_4Bit(Image image)
@@ -1755,6 +1769,7 @@ namespace LibSelleren
                 b.Save(output, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
 
+            output.Position = 0;
             return Image.FromStream(output);
         }
         public static Image Image_LowerBitrate(Image image, double factor)
@@ -1784,6 +1799,7 @@ namespace LibSelleren
                 b.Save(output, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
 
+            output.Position = 0;
             return Image.FromStream(output);
         }
         public static Image Image_Invert(Image image)
@@ -1802,13 +1818,14 @@ namespace LibSelleren
                 b.Save(input, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
 
+            input.Position = 0;
             return Image.FromStream(input);
         }
         public static Image Image_Subtract(Image image1, Image image2)
         {
-            Bitmap b1 = new Bitmap(image1);
-            Bitmap b2 = new Bitmap(image2);
-            Bitmap result = new Bitmap(image1);
+            using (Bitmap b1 = new Bitmap(image1))
+            using (Bitmap b2 = new Bitmap(image2))
+            using (Bitmap result = new Bitmap(image1))
 
             // The images must be the same size. Otherwise null is returned.
             if (b1.Width == b2.Width && b1.Height == b2.Height)
@@ -1827,6 +1844,7 @@ namespace LibSelleren
 
                 result.Save(output, System.Drawing.Imaging.ImageFormat.Jpeg);
 
+                output.Position = 0;
                 return Image.FromStream(output);
             }
             else
@@ -2838,7 +2856,7 @@ namespace LibSelleren
             }
             return oct;
         }
-        public static int toHex(int x)
+        public static string toHex(int x)
         {
             string hex = "";
             char[] arr = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', 'A', 'B', 'C', 'D', 'E', 'F' };
@@ -2849,9 +2867,8 @@ namespace LibSelleren
                 x = x / 16;
             }
 
-            // The hex digit string is parsed with toInt as decimal text, so 16 gives "10", which
-            // becomes 10.
-            return toInt(hex);
+            // Zero gives "", as in toBin. For example, 255 gives "FF".
+            return hex;
         }
         /// <summary>
         /// The match is case-sensitive. Text that does not match gives null.
@@ -3234,7 +3251,7 @@ namespace LibSelleren
                 len = data[0].Length;
             else
                 len = 0;
-            for (int i = data.Length, j = 0; j < i; j++)
+            for (int i = data == null ? 0 : data.Length, j = 0; j < i; j++)
             {
                 for (int k = 0; k < len; k++)
                     Console.Write(space(data[j][k], col_width));
