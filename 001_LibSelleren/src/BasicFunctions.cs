@@ -696,14 +696,14 @@ namespace LibSelleren
                     len = 0;
                 else
                     len = List.Length;
-                string[] susList = new string[len + 1];
+                string[] newList = new string[len + 1];
                 for (int i = 0; i < len; i++)
                 {
-                    susList[i] = List[i];
+                    newList[i] = List[i];
                 }
-                susList[susList.Length - 1] = item;
+                newList[newList.Length - 1] = item;
 
-                return susList;
+                return newList;
             }
             catch (Exception ex)
             {
@@ -722,14 +722,14 @@ namespace LibSelleren
                     len = 0;
                 else
                     len = List.Length;
-                int[] susList = new int[len + 1];
+                int[] newList = new int[len + 1];
                 for (int i = 0; i < len; i++)
                 {
-                    susList[i] = List[i];
+                    newList[i] = List[i];
                 }
-                susList[susList.Length - 1] = item;
+                newList[newList.Length - 1] = item;
 
-                return susList;
+                return newList;
             }
             catch (Exception ex)
             {
@@ -748,14 +748,14 @@ namespace LibSelleren
                     len = 0;
                 else
                     len = List.Length;
-                float[] susList = new float[len + 1];
+                float[] newList = new float[len + 1];
                 for (int i = 0; i < len; i++)
                 {
-                    susList[i] = List[i];
+                    newList[i] = List[i];
                 }
-                susList[susList.Length - 1] = item;
+                newList[newList.Length - 1] = item;
 
-                return susList;
+                return newList;
             }
             catch (Exception ex)
             {
@@ -774,14 +774,14 @@ namespace LibSelleren
                     len = 0;
                 else
                     len = List.Length;
-                double[] susList = new double[len + 1];
+                double[] newList = new double[len + 1];
                 for (int i = 0; i < len; i++)
                 {
-                    susList[i] = List[i];
+                    newList[i] = List[i];
                 }
-                susList[susList.Length - 1] = item;
+                newList[newList.Length - 1] = item;
 
-                return susList;
+                return newList;
             }
             catch (Exception ex)
             {
@@ -1016,48 +1016,48 @@ namespace LibSelleren
         /// </summary>
         public static string[][] array_removeAt(string[][] list, int index)
         {            
-            var foo = new string[list.Length - 1][];
+            var rArray = new string[list.Length - 1][];
             int k = 0;
             for (int i = 0; i < list.Length; i++)
             {
                 if (index != i)
                 {
-                    foo[k] = list[i];
+                    rArray[k] = list[i];
                     k++;
                 }
 
             }
-            return foo;
+            return rArray;
         }
         public static int[][] array_removeAt(int[][] list, int index)
         {
-            var foo = new int[list.Length - 1][];
+            var rArray = new int[list.Length - 1][];
             int k = 0;
             for (int i = 0; i < list.Length; i++)
             {
                 if (index != i)
                 {
-                    foo[k] = list[i];
+                    rArray[k] = list[i];
                     k++;
                 }
 
             }
-            return foo;
+            return rArray;
         }
         public static double[][] array_removeAt(double[][] list, int index)
         {
-            var foo = new double[list.Length - 1][];
+            var rArray = new double[list.Length - 1][];
             int k = 0;
             for (int i = 0; i < list.Length; i++)
             {
                 if (index != i)
                 {
-                    foo[k] = list[i];
+                    rArray[k] = list[i];
                     k++;
                 }
 
             }
-            return foo;
+            return rArray;
         }
         #endregion
         #region Array Sorting
@@ -1623,7 +1623,7 @@ namespace LibSelleren
         /// </summary>
         public static Image Image_GrayScale_Mean(Image image)
         {
-            Stream input = new MemoryStream();
+            Stream output = new MemoryStream();
 
             using (Bitmap b = new Bitmap(image))
             {
@@ -1636,11 +1636,11 @@ namespace LibSelleren
 
                         b.SetPixel(x, y, Color.FromArgb(avg, avg, avg));
                     }
-                b.Save(input, System.Drawing.Imaging.ImageFormat.Jpeg);
+                b.Save(output, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
 
-            input.Position = 0;
-            return Image.FromStream(input);
+            output.Position = 0;
+            return Image.FromStream(output);
         }
         public static Image Image_GrayScale_Red(Image image)
         {
@@ -1804,7 +1804,7 @@ namespace LibSelleren
         }
         public static Image Image_Invert(Image image)
         {
-            Stream input = new MemoryStream();
+            Stream output = new MemoryStream();
 
             using (Bitmap b = new Bitmap(image))
             {
@@ -1815,11 +1815,11 @@ namespace LibSelleren
 
                         b.SetPixel(x, y, Color.FromArgb(255 - c.R, 255 - c.G, 255 - c.B));
                     }
-                b.Save(input, System.Drawing.Imaging.ImageFormat.Jpeg);
+                b.Save(output, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
 
-            input.Position = 0;
-            return Image.FromStream(input);
+            output.Position = 0;
+            return Image.FromStream(output);
         }
         public static Image Image_Subtract(Image image1, Image image2)
         {
@@ -2642,12 +2642,12 @@ namespace LibSelleren
         #endregion
 
         #region Binary Encoding
-        public static string b64encode(string bytes)
+        public static string b64encode(string text)
         {
             try
             {
                 // The text is encoded as UTF-16, so b64decode must be used to read it back.
-                var textBytes = System.Text.Encoding.Unicode.GetBytes(bytes);
+                var textBytes = System.Text.Encoding.Unicode.GetBytes(text);
                 var encodedText = Convert.ToBase64String(textBytes);
                 return encodedText;
             }
@@ -2658,11 +2658,11 @@ namespace LibSelleren
             return "";
         }
         //base64 decode
-        public static string b64decode(string bytes)
+        public static string b64decode(string text)
         {
             try
             {
-                var textBytes = Convert.FromBase64String(bytes);
+                var textBytes = Convert.FromBase64String(text);
                 var decodedText = System.Text.Encoding.Unicode.GetString(textBytes);
                 return decodedText;
             }
@@ -2699,26 +2699,26 @@ namespace LibSelleren
         /// working directory. A log that cannot be opened is skipped, since reporting that failure
         /// here would call this handler again.
         /// </summary>
-        public static void exception_handler(Exception msg)
+        public static void exception_handler(Exception ex)
         {
-            show_error("An error occured.\nStack trace saved to errors.log\n\n" + msg.Message);
+            show_error("An error occured.\nStack trace saved to errors.log\n\n" + ex.Message);
 
-            StreamWriter stk;
+            StreamWriter log;
             try
             {
-                stk = File.AppendText("errors.log");
+                log = File.AppendText("errors.log");
             }
             catch (Exception)
             {
                 return;
             }
 
-            file_text_writeln(stk, calendar_print_datetime());
-            file_text_writeln(stk, msg.Message);
-            file_text_writeln(stk, msg.StackTrace);
-            file_text_writeln(stk);
+            file_text_writeln(log, calendar_print_datetime());
+            file_text_writeln(log, ex.Message);
+            file_text_writeln(log, ex.StackTrace);
+            file_text_writeln(log);
 
-            file_text_close(stk);
+            file_text_close(log);
         }
         //Launch a program using a specific file name and argument(s)
         public static void execute_shell(string exec)
