@@ -214,15 +214,14 @@ namespace LibSelleren
         //Creates print document structure, requires 1 or more calls to pr_document_add() to add pages for printed
         public static PrintDocument pr_document_new()
         {
-            PrintDocument oPD = new PrintDocument();
-            return oPD;
+            return new PrintDocument();
         }
         //Creates an event handler for each page you want printed, the user must specify PrintPage event
         public static void pr_document_add(PrintDocument pd, PrintPageEventHandler PrintPageEvent)
         {
             // Each call adds another handler to PrintPage, so adding the same handler twice draws
             // the page content twice.
-            pd.PrintPage += PrintPageEvent.Invoke;
+            pd.PrintPage += PrintPageEvent;
         }
         //Sends the current print document to the printer
         public static void pr_document_print(PrintDocument ev)
@@ -425,7 +424,6 @@ namespace LibSelleren
             }
 
             ms.Position = 0;
-            MemoryStream outStream = new MemoryStream();
 
             byte[] compressed = new byte[ms.Length];
             ms.Read(compressed, 0, compressed.Length);
@@ -1499,8 +1497,7 @@ namespace LibSelleren
         /// </summary>
         public static Pen draw_create_pen(Color colour, float width)
         {
-            Pen myPen = new Pen(colour, width);
-            return myPen;
+            return new Pen(colour, width);
         }
         public static Pen draw_create_pen(Color colour, float width, DashStyle dashStyle, DashCap dashCap)
         {
@@ -1558,8 +1555,7 @@ namespace LibSelleren
         }
         public static Graphics draw_init(PictureBox p)
         {
-            Graphics g = p.CreateGraphics();
-            return g;
+            return p.CreateGraphics();
         }
         public static void draw_text(Graphics g, ZFont font, string str, float x, float y)
         {
@@ -1789,9 +1785,9 @@ namespace LibSelleren
                         // Each channel is rounded down to a multiple of factor. With factor 32,
                         // 200/32 is 6.25, which truncates to 6, giving 6*32 = 192. The multiplier
                         // truncates factor too, so factor should be a whole number.
-                        r = (int)((double)c.R / factor) * (int)factor;
-                        g = (int)((double)c.G / factor) * (int)factor;
-                        bl = (int)((double)c.B / factor) * (int)factor;
+                        r = (int)(c.R / factor) * (int)factor;
+                        g = (int)(c.G / factor) * (int)factor;
+                        bl = (int)(c.B / factor) * (int)factor;
 
 
                         b.SetPixel(x, y, Color.FromArgb(r, g, bl));
@@ -1855,7 +1851,7 @@ namespace LibSelleren
         #region Multimedia Functions
         public static void show_about()
         {
-            AboutBoxForm about = new AboutBoxForm { };
+            AboutBoxForm about = new AboutBoxForm();
             about.ShowDialog();
         }
 
@@ -2074,7 +2070,7 @@ namespace LibSelleren
         }
         public static Color get_colour_dialogue()
         {
-            ColorDialog cDialog = new ColorDialog { };
+            ColorDialog cDialog = new ColorDialog();
             // The result of ShowDialog is ignored, so cancelling returns the starting colour.
             cDialog.ShowDialog();
             return cDialog.Color;
@@ -2093,7 +2089,7 @@ namespace LibSelleren
         }
         public static Font get_font_dialogue()
         {
-            FontDialog fDialog = new FontDialog { };
+            FontDialog fDialog = new FontDialog();
             fDialog.ShowDialog();
             return fDialog.Font;
         }
@@ -2147,8 +2143,7 @@ namespace LibSelleren
         {
             try
             {
-                StreamWriter fileID = new StreamWriter(fname);
-                return fileID;
+                return new StreamWriter(fname);
             }
             catch (Exception ex)
             {
@@ -2160,8 +2155,7 @@ namespace LibSelleren
         {
             try
             {
-                StreamWriter fileID = File.AppendText(fname);
-                return fileID;
+                return File.AppendText(fname);
             }
             catch (Exception ex)
             {
@@ -2178,8 +2172,7 @@ namespace LibSelleren
             {
                 if (file_exists(fname))
                 {
-                    StreamReader fileID = new StreamReader(fname);
-                    return fileID;
+                    return new StreamReader(fname);
                 }
                 return null;
             }
@@ -2287,7 +2280,7 @@ namespace LibSelleren
             {
                 // At end of stream "" is returned, which cannot be told apart from an empty line.
                 if (!fileID.EndOfStream)
-                    return (fileID.ReadLine()).ToString();
+                    return fileID.ReadLine();
                 return "";
             }
             catch (Exception ex)
@@ -2350,8 +2343,7 @@ namespace LibSelleren
             {
                 // FileMode.Open requires the file to exist. Writing starts at offset 0 and
                 // overwrites bytes without truncating the file.
-                var fileID = new BinaryWriter(File.Open(fname, FileMode.Open));
-                return fileID;
+                return new BinaryWriter(File.Open(fname, FileMode.Open));
             }
             catch (Exception ex)
             {
@@ -2363,8 +2355,7 @@ namespace LibSelleren
         {
             try
             {
-                var fileID = new BinaryWriter(File.Open(fname, FileMode.Append));
-                return fileID;
+                return new BinaryWriter(File.Open(fname, FileMode.Append));
             }
             catch (Exception ex)
             {
@@ -2378,8 +2369,7 @@ namespace LibSelleren
             {
                 if (file_exists(fname))
                 {
-                    var fileID = new BinaryReader(File.Open(fname, FileMode.Open));
-                    return fileID;
+                    return new BinaryReader(File.Open(fname, FileMode.Open));
                 }
                 return null;
             }
@@ -2415,8 +2405,7 @@ namespace LibSelleren
         {
             try
             {
-                var fi = new FileInfo(fname);
-                return fi.Length;
+                return new FileInfo(fname).Length;
             }
             catch (Exception ex)
             {
@@ -2621,23 +2610,19 @@ namespace LibSelleren
         }
         public static void sound_system_beep()
         {
-            SystemSound sound = SystemSounds.Beep;
-            sound.Play();
+            SystemSounds.Beep.Play();
         }
         public static void sound_system_error()
         {
-            SystemSound sound = SystemSounds.Asterisk;
-            sound.Play();
+            SystemSounds.Asterisk.Play();
         }
         public static void sound_system_question()
         {
-            SystemSound sound = SystemSounds.Question;
-            sound.Play();
+            SystemSounds.Question.Play();
         }
         public static void sound_system_warning()
         {
-            SystemSound sound = SystemSounds.Exclamation;
-            sound.Play();
+            SystemSounds.Exclamation.Play();
         }
         #endregion
 
@@ -2648,8 +2633,7 @@ namespace LibSelleren
             {
                 // The text is encoded as UTF-16, so b64decode must be used to read it back.
                 var textBytes = System.Text.Encoding.Unicode.GetBytes(text);
-                var encodedText = Convert.ToBase64String(textBytes);
-                return encodedText;
+                return Convert.ToBase64String(textBytes);
             }
             catch (Exception ex)
             {
@@ -2663,8 +2647,7 @@ namespace LibSelleren
             try
             {
                 var textBytes = Convert.FromBase64String(text);
-                var decodedText = System.Text.Encoding.Unicode.GetString(textBytes);
-                return decodedText;
+                return System.Text.Encoding.Unicode.GetString(textBytes);
             }
             catch (Exception ex)
             {
@@ -2684,10 +2667,9 @@ namespace LibSelleren
             string shifted = "";
             for (int i = 0; i < str.Length; i++)
             {
-                int value = (int)str[i];
                 // Each character code is shifted by bytes, so a shift of 1 turns "a" into "b", and
                 // a shift of -1 undoes it. The cast to char wraps values outside 0 to 65535.
-                shifted += (char)(value + bytes);
+                shifted += (char)(str[i] + bytes);
             }
             return shifted;
         }
@@ -2723,10 +2705,9 @@ namespace LibSelleren
         //Launch a program using a specific file name and argument(s)
         public static void execute_shell(string exec)
         {
-            Process p;
             try
             {
-                p = Process.Start(exec);
+                Process.Start(exec);
             }
             catch (Exception ex)
             {
@@ -2736,10 +2717,9 @@ namespace LibSelleren
         //Launch a program using a specific file name and argument(s)
         public static void execute_shell(string filename, string args)
         {
-            Process p;
             try
             {
-                p = Process.Start(filename, args);
+                Process.Start(filename, args);
             }
             catch (Exception ex)
             {
@@ -2754,7 +2734,7 @@ namespace LibSelleren
         {
             // Returns true when the value exists under the key. The defaultValue parameter is not
             // used.
-            return !(Registry.GetValue(keyName, valueName, null) == null);
+            return Registry.GetValue(keyName, valueName, null) != null;
         }
         public static void registry_value_write(string keyName, string valueName, string value, RegistryValueKind valueKind)
         {
@@ -2809,11 +2789,8 @@ namespace LibSelleren
         }
         public static int toInt(bool x)
         {
-            if (x == true)
-            {
-                try { return 1; }
-                catch { }
-            }
+            if (x)
+                return 1;
             return 0;
         }
         /// <summary>
@@ -2877,8 +2854,7 @@ namespace LibSelleren
         {
             try
             {
-                object name = Enum.Parse(typeof(T), s);
-                return (T)name;
+                return Enum.Parse(typeof(T), s);
             }
             catch (ArgumentException)
             {
@@ -3372,7 +3348,7 @@ namespace LibSelleren
             {
                 // Without a path, the file is named after the executing assembly with ".ini"
                 // added, in the current directory.
-                Path = new FileInfo(IniPath ?? EXE + ".ini").FullName.ToString();
+                Path = new FileInfo(IniPath ?? EXE + ".ini").FullName;
             }
 
             public string Read(string Key, string Section = null)
