@@ -22,9 +22,9 @@ namespace LibSelleren
         /// PI and E are public static fields rather than constants, and degtorad, radtodeg and
         /// z_distribution read them on every call.
         /// </summary>
-        static public double PI = 3.1415926535897932384626433832795;
+        static public double PI = Math.PI;
 
-        static public double E = 2.7182818284590452353602874713527;
+        static public double E = Math.E;
 
         /// <summary>
         /// One generator serves every call: generators made in quick succession share a
@@ -34,16 +34,14 @@ namespace LibSelleren
 
         static public double random()
         {
-            Random RandomNumber = Generator;
-            return RandomNumber.NextDouble();
+            return Generator.NextDouble();
         }
         /// <summary>
         /// Returns a value from 0 up to but not including max. A negative max throws.
         /// </summary>
         static public int random_int(int max)
         {
-            Random RandomNumber = Generator;
-            return RandomNumber.Next(max);
+            return Generator.Next(max);
         }
 
         /// <summary>
@@ -51,8 +49,7 @@ namespace LibSelleren
         /// </summary>
         static public int random_int(int min, int max)
         {
-            Random RandomNumber = Generator;
-            return RandomNumber.Next(min, max);
+            return Generator.Next(min, max);
         }
 
         /// <summary>
@@ -60,8 +57,7 @@ namespace LibSelleren
         /// </summary>
         static public double delta(int a, int b, int c)
         {
-            double goal = Math.Pow(b, 2) - 4 * a * c;
-            return goal;
+            return Math.Pow(b, 2) - 4 * a * c;
         }
 
         static public double degtorad(double x)
@@ -130,7 +126,7 @@ namespace LibSelleren
         /// </summary>
         static public double root(double x, double n)
         {
-            return Math.Pow(x, ((double)1 / n));
+            return Math.Pow(x, 1 / n);
         }
 
         static public double power(double x, double n)
@@ -197,8 +193,7 @@ namespace LibSelleren
 
         static public double random(double x)
         {
-            Random RandomNumber = Generator;
-            return RandomNumber.NextDouble() * x;
+            return Generator.NextDouble() * x;
         }
 
         /// <summary>
@@ -206,7 +201,7 @@ namespace LibSelleren
         /// </summary>
         static public double modulo(double x, double y)
         {
-            return (double)(x % y);
+            return x % y;
         }
 
         static public double floor(double x)
@@ -369,7 +364,6 @@ namespace LibSelleren
         /// </summary>
         static public int integer_reverse(int n)
         {
-            int num = n;
             int digit;
             int reverse = 0;
 
@@ -411,7 +405,7 @@ namespace LibSelleren
             for (int i = 0; i < digit_count(n); i++)
             {
                 num = (n / (int)power(10, i)) % 10;
-                sum = sum + (int)power(num, (double)3);
+                sum = sum + (int)power(num, 3);
             }
 
             if (sum == n)
@@ -425,20 +419,17 @@ namespace LibSelleren
         /// </summary>
         static double _makeSign(double k)
         {
-            double n = -1;
-            return power(n, k + 1);
+            return power(-1, k + 1);
         }
 
         static double _makeNumerator(double k)
         {
-            double n = 2 * k - 1;
-            return n;
+            return 2 * k - 1;
         }
 
         static double _makeDenominator(double k)
         {
-            double n = 3 * k - 1;
-            return n;
+            return 3 * k - 1;
         }
 
         static double _sumSequence(double N)
@@ -456,8 +447,7 @@ namespace LibSelleren
         /// </summary>
         static public double taylor_term(double k)
         {
-            double term = _makeSign(k) * _makeNumerator(k) / _makeDenominator(k);
-            return term;
+            return _makeSign(k) * _makeNumerator(k) / _makeDenominator(k);
         }
 
         /// <summary>
@@ -626,11 +616,11 @@ namespace LibSelleren
 
             if (is_even(List.Length))
             {
-                return (List[(int)(List.Length / 2) - 1] + List[(int)(List.Length / 2)]) / 2;
+                return (List[List.Length / 2 - 1] + List[List.Length / 2]) / 2;
             }
             else
             {
-                return List[(int)(List.Length / 2)];
+                return List[List.Length / 2];
             }
         }
 
@@ -641,13 +631,13 @@ namespace LibSelleren
 
         static public double variance(double[] X)
         {
-            double goal = 0;
+            double sum = 0;
             double size = X.Length;
             for (int i = 0; i < size; i++)
             {
-                goal = goal + power((X[i] - mean(X)), 2);
+                sum = sum + power((X[i] - mean(X)), 2);
             }
-            return goal / size;
+            return sum / size;
         }
 
         static public double standard_deviation(double[] X)
