@@ -146,8 +146,8 @@ namespace LibSelleren
 
 
         /// <summary>
-        /// Enter writes the open editor's value into the cell and hides the editor, while Esc (char
-        /// 27) hides it and leaves the cell text as it was.
+        /// Enter writes the open editor's value into the cell and hides the editor, while Esc
+        /// hides it and leaves the cell text as it was.
         /// </summary>
         void EditOver(object sender, KeyPressEventArgs e)
         {
@@ -158,7 +158,7 @@ namespace LibSelleren
                     listViewItem1.SubItems[subItemSelected].Text = myControl.Text;
                     myControl.Hide();
                 }
-                if (e.KeyChar == 27)
+                if (e.KeyChar == (int)Keys.Escape)
                 {
                     // Hiding makes the editor lose focus, and FocusOver then writes back the
                     // value it opened with.
@@ -174,7 +174,7 @@ namespace LibSelleren
                     listViewItem1.SubItems[subItemSelected].Text = checkBox1.Checked.ToString();
                     checkBox1.Hide();
                 }
-                if (e.KeyChar == 27)
+                if (e.KeyChar == (int)Keys.Escape)
                 {
                     checkBox1.Checked = myControlValueCheckBox;
                     checkBox1.Hide();//Esc Key
@@ -188,7 +188,7 @@ namespace LibSelleren
                     listViewItem1.SubItems[subItemSelected].Text = dateTimePicker1.Value.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
                     dateTimePicker1.Hide();
                 }
-                if (e.KeyChar == 27)
+                if (e.KeyChar == (int)Keys.Escape)
                 {
                     dateTimePicker1.Value = myControlValueDateTime;
                     dateTimePicker1.Hide();//Esc Key
@@ -256,7 +256,6 @@ namespace LibSelleren
                 myControlValue = listViewItem1.SubItems[subItemSelected].Text;
 
 
-            String oldName = this.Columns[subItemSelected].Text;
             // A None column has no editor, so its cells cannot be edited by double-click.
             if (myColumnHeader[Columns[subItemSelected].Index].ControlType == ColumnType.None)
                 return;

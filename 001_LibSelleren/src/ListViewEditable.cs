@@ -177,14 +177,13 @@ namespace LibSelleren
             // A double-click below the rows has no item to edit.
             if (li == null)
                 return;
-            int X = mouse_x;
             int size1 = 0, size2 = this.Columns[0].Width;
 
             for (int i = 0; i < this.Columns.Count; i++)
             {
                 // Strict bounds, so an x lying exactly on a column border does not match that
                 // column, and such an x, or one right of the last column, edits nothing.
-                if (X > size1 && X < size2)
+                if (mouse_x > size1 && mouse_x < size2)
                 {
                     subItemSelected = i;
                     break;
@@ -203,12 +202,11 @@ namespace LibSelleren
 
             if (ColHeaders[Columns[subItemSelected].Index].Type == ColumnType.ComboBox)
             {
-                ComboBox comboBox1 = cmbBox;
                 // The editor is sized to the column width and the row height so it covers exactly
                 // the one cell.
-                comboBox1.Size = new System.Drawing.Size((int)(this.Columns[subItemSelected].Width),
-                    (int)(li.Bounds.Bottom - li.Bounds.Top));
-                comboBox1.Location = new System.Drawing.Point(size1, li.Bounds.Y);
+                cmbBox.Size = new System.Drawing.Size(this.Columns[subItemSelected].Width,
+                    li.Bounds.Bottom - li.Bounds.Top);
+                cmbBox.Location = new System.Drawing.Point(size1, li.Bounds.Y);
                 cmbBox.Show();
                 cmbBox.Text = subItemText;
                 cmbBox.SelectAll();
@@ -216,10 +214,9 @@ namespace LibSelleren
             }
             else if (ColHeaders[Columns[subItemSelected].Index].Type == ColumnType.TextBox)
             {
-                TextBox textBox1 = editBox;
-                textBox1.Size = new System.Drawing.Size((int)(this.Columns[subItemSelected].Width),
-                    (int)(li.Bounds.Bottom - li.Bounds.Top));
-                textBox1.Location = new System.Drawing.Point(size1, li.Bounds.Y);
+                editBox.Size = new System.Drawing.Size(this.Columns[subItemSelected].Width,
+                    li.Bounds.Bottom - li.Bounds.Top);
+                editBox.Location = new System.Drawing.Point(size1, li.Bounds.Y);
                 editBox.Show();
                 editBox.Text = subItemText;
                 editBox.SelectAll();
