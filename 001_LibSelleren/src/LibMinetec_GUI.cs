@@ -286,13 +286,13 @@ namespace LibSelleren
     /// </summary>
     class GetDialogListBoxForm : Form
     {
-        private Button button1;
+        private Button buttonFilter;
         private string[] list;
         public string output = "";
         public int outputIndex = -1;
         private ListBox listBox1;
         private Button buttonOpen;
-        private Label label1;
+        private Label labelFilter;
         private TextBox textBoxFilter;
         private System.ComponentModel.IContainer components = null;
 
@@ -303,12 +303,12 @@ namespace LibSelleren
             if (ShowFilter == true)
             {
                 this.textBoxFilter.Visible = true;
-                this.label1.Visible = true;
+                this.labelFilter.Visible = true;
             }
             else
             {
                 this.textBoxFilter.Visible = false;
-                this.label1.Visible = false;
+                this.labelFilter.Visible = false;
             }
             
             this.list = ListItems;
@@ -332,9 +332,9 @@ namespace LibSelleren
         {
             this.listBox1 = new System.Windows.Forms.ListBox();
             this.buttonOpen = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelFilter = new System.Windows.Forms.Label();
             this.textBoxFilter = new System.Windows.Forms.TextBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.buttonFilter = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // listBox1
@@ -355,14 +355,14 @@ namespace LibSelleren
             this.buttonOpen.UseVisualStyleBackColor = true;
             this.buttonOpen.Click += new System.EventHandler(this.buttonOpen_Click);
             // 
-            // label1
+            // labelFilter
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(225, 14);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(29, 13);
-            this.label1.TabIndex = 35;
-            this.label1.Text = "Filter";
+            this.labelFilter.AutoSize = true;
+            this.labelFilter.Location = new System.Drawing.Point(225, 14);
+            this.labelFilter.Name = "labelFilter";
+            this.labelFilter.Size = new System.Drawing.Size(29, 13);
+            this.labelFilter.TabIndex = 35;
+            this.labelFilter.Text = "Filter";
             // 
             // textBoxFilter
             // 
@@ -372,23 +372,23 @@ namespace LibSelleren
             this.textBoxFilter.TabIndex = 36;
             this.textBoxFilter.TextChanged += new System.EventHandler(this.textBoxFilter_TextChanged);
             // 
-            // button1
+            // buttonFilter
             // 
-            this.button1.Location = new System.Drawing.Point(366, 9);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(42, 23);
-            this.button1.TabIndex = 37;
-            this.button1.Text = "Filter";
-            this.button1.UseVisualStyleBackColor = true;
+            this.buttonFilter.Location = new System.Drawing.Point(366, 9);
+            this.buttonFilter.Name = "buttonFilter";
+            this.buttonFilter.Size = new System.Drawing.Size(42, 23);
+            this.buttonFilter.TabIndex = 37;
+            this.buttonFilter.Text = "Filter";
+            this.buttonFilter.UseVisualStyleBackColor = true;
             // 
             // GetDialogListBoxForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(501, 354);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.buttonFilter);
             this.Controls.Add(this.textBoxFilter);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.labelFilter);
             this.Controls.Add(this.buttonOpen);
             this.Controls.Add(this.listBox1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
@@ -397,7 +397,7 @@ namespace LibSelleren
             this.Name = "GetDialogListBoxForm";
             this.Text = "GetDialogListBoxForm";
             this.AcceptButton = this.buttonOpen;
-            this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.buttonOpen_KeyPress);
+            this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.GetDialogListBoxForm_KeyPress);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -414,7 +414,7 @@ namespace LibSelleren
             Dispose();
         }
 
-        private void buttonOpen_KeyPress(object sender, KeyPressEventArgs e)
+        private void GetDialogListBoxForm_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
                 this.buttonOpen_Click(sender, e);
