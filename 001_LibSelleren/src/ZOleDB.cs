@@ -408,8 +408,7 @@ namespace LibSelleren
                     FCommand += " , " + "[" + Fields[f] + "]" + " TEXT NOT NULL";
 
                 // Build the Command string
-                String Command;
-                Command = "CREATE TABLE " + TableName + " (" + FCommand + ");";
+                String Command = "CREATE TABLE " + TableName + " (" + FCommand + ");";
                 
                 // Perform the sql creation command; a connection that was already open stays open.
                 bool wasOpen = IsOpen();
@@ -417,7 +416,7 @@ namespace LibSelleren
                     this.MyConn.Open();
                 this.cmd.Connection = MyConn;
                 cmd.CommandText = Command;
-                int numberOfRecords = cmd.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
                 if (!wasOpen)
                     MyConn.Close();
             }
